@@ -1,0 +1,12 @@
+namespace Serialized
+{
+   /// <summary>
+   /// Distinct from ItemType, whose lowercase members cover level map and mode.
+   /// </summary>
+   public enum GameItemType
+   {
+      Boat,
+      Oar,
+      Map
+   }
+}
