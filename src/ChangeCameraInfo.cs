@@ -1,6 +1,3 @@
-using UI.Tabs.MyStaff;
-using UI.Tabs.MyStaff.Scripts;
-using UI.Windows.PopUps;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DG.Tweening;
 using Helpers;
-using BayatGames.SaveGameFree;
 using Serialized;
 using Services;
 using TestScene;

@@ -4,7 +4,6 @@ using Serialized;
 using TestScene;
 using UI.GameLevel;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 namespace GameLogic
 {

@@ -25,10 +25,9 @@ namespace Helpers
 
 		public IEnumerator InitEnergy(int difference)
 		{
-			// Whole 30-second periods elapsed while away, e.g. 95 seconds gives 3 points; a single
-			// period (1) is not credited here.
+			// Whole 30-second periods elapsed while away, e.g. 95 seconds gives 3 points.
 			var restoredEnergy = (int)(difference / WaitPeriod);
-			if (restoredEnergy > 1)
+			if (restoredEnergy > 0)
 			{
 				var newEnergyValue = GetCurrentEnergy();
 				if (newEnergyValue < MaxEnergy)

@@ -16,6 +16,7 @@ namespace Helpers
     {
         public static NotificationHelper Instance { get; private set; }
         private string _oneSignalUserId;
+        [SerializeField]
         private string _notificationServerURL = "http://203.0.113.10:8088/rafting_api/api.php";
 
         IEnumerator Start()

@@ -70,7 +70,7 @@ namespace UI
             isFpTgl.isOn = value;
             settings.IsFirstPerson = isFpTgl.isOn;
             DataBaseHelper.Instance.SaveSettings(settings);
-            PlayerEventManager.Instance.SetOnPlayerCamera.Invoke(new ChangeCameraInfo(isFpTgl.isOn ? ChangeCameraInfo.CameraType.First : ChangeCameraInfo.CameraType.Follow, false));
+            PlayerEventManager.Instance.SetOnPlayerCamera.Invoke(new ChangeCameraInfo(isFpTgl.isOn ? ChangeCameraInfo.CameraType.FirstPerson : ChangeCameraInfo.CameraType.ThirdPerson, false));
         }
         /// <summary>
         /// listener of changing slider

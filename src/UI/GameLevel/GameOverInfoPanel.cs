@@ -7,6 +7,7 @@ using Helpers;
 using Localization;
 using Models;
 using Serialized;
+using Static;
 using TestScene;
 using UI.Levels;
 using UnityEngine;
@@ -219,9 +220,9 @@ namespace UI.GameLevel
             _silverRewardText.text = _silverRewardToAdd.ToString();
             _goldRewardText.text = _goldRewardToAdd.ToString();
             
-            if (info.GameOverType == GameOverType.Win)
+            if (info.GameOverType == GameOverType.Finish)
             {
-                // On a win the panel opens after 4 seconds. Other endings show it at once.
+                // A finish opens the panel after 4 seconds. Other endings show it at once.
                 StartCoroutine(ShowGameOverPanel(4f));
             }
             else
@@ -232,8 +233,8 @@ namespace UI.GameLevel
 
         private void SaveGameOverInfo(GameOverInfo info)
         {
-            // Only Win endings are recorded or paid.
-            if (info.GameOverType != GameOverType.Win)
+            // Only Finish endings are recorded or paid.
+            if (info.GameOverType != GameOverType.Finish)
             {
                 return;
             }

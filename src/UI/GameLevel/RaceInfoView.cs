@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics.Contracts;
 using Enums;
 using EventOwn;
-using EventOwn.EventWrappers;
 using Helpers;
 using Localization;
 using Serialized;

@@ -7,7 +7,6 @@ using UI.Menu;
 using UI.ShopListItems;
 using UnityEngine;
 using UnityEngine.UI;
-using Logger = Helpers.Logger;
 
 namespace UI.Levels
 {

@@ -1,4 +1,3 @@
-using LocalizationNS;
 using Models;
 using ScriptableObjects;
 using Serialized;

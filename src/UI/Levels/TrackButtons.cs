@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Helpers;
 using Localization;
-using LocalizationNS;
 using Models;
 using Serialized;
 using Static;
@@ -10,7 +9,6 @@ using UI.Menu;
 using UnityEngine;
 using UnityEngine.UI;
 using Data = Static.Data;
-using Logger = Helpers.Logger;
 
 namespace UI.Levels
 {

@@ -4,7 +4,6 @@ using Localization;
 using Serialized;
 using UnityEngine;
 using UnityEngine.UI;
-using Logger = Helpers.Logger;
 
 namespace UI.Levels
 {

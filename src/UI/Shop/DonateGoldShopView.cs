@@ -2,6 +2,7 @@ using Helpers;
 using UnityEngine.Purchasing;
 using UnityEngine;
 using UnityEngine.UI;
+using Structs = Helpers.Structs;
 
 namespace UI.Shop
 {

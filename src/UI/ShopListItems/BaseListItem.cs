@@ -45,7 +45,7 @@ namespace UI.ShopListItems
         /// Expects a BaseItemSet or subclass; any other object throws InvalidCastException at the
         /// cast.
         /// </summary>
-        public void InitBaseItem(object o)
+        public virtual void InitBaseItem(object o)
         {
             layoutElement = GetComponent<LayoutElement>();
             baseItemSet = (BaseItemSet) o;
@@ -180,10 +180,9 @@ namespace UI.ShopListItems
         [SerializeField] private Text _saleText;
 
         /// <summary>
-        /// This hides the base method rather than overriding it, so it runs only when called
-        /// through a ShopListItem reference.
+        /// Overrides the base method, so calls through a BaseListITem reference reach it too.
         /// </summary>
-        public void InitBaseItem(object o)
+        public override void InitBaseItem(object o)
         {
             // With a sale, o is a SaleItem and the shown set is looked up by id; without one, o is
             // the set itself.

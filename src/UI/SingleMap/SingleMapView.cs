@@ -46,8 +46,8 @@ namespace UI.SingleMap
             _playGameBtn.onClick.AddListener(() =>
             {
                 int energyCount;
-                // Race and Rodeo need 20 energy; every other mode needs 10.
-                if (mode.EnumMode == Levels.EnumMode.Race || mode.EnumMode == Levels.EnumMode.Rodeo)
+                // LongRace and Rodeo need 20 energy; every other mode needs 10.
+                if (mode.EnumMode == Levels.EnumMode.LongRace || mode.EnumMode == Levels.EnumMode.Rodeo)
                 {
                     energyCount = 20;
                 }

@@ -1,5 +1,4 @@
 using System;
-using Static.Animations;
 using UI.Dialogs;
 using UnityEngine;
 using UnityEngine.UI;

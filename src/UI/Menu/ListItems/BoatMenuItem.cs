@@ -2,7 +2,6 @@ using Serialized;
 using UI.ShopListItems;
 using UnityEngine;
 using Data = Static.Data;
-using Logger = Helpers.Logger;
 
 namespace UI.Menu.ListItems
 {
