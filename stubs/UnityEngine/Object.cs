@@ -106,17 +106,20 @@ namespace UnityEngine
             return g;
         }
 
-        // Every instance field below the engine's own bases; references into the clone map go to the clones.
+        // Every instance field except the engine's own bookkeeping; references into the clone map go to the clones.
         static void CopyFields(object src, object dst, Dictionary<object, object> map)
         {
-            for (var t = src.GetType(); t != typeof(Object) && t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(dst, Map(f.GetValue(src), map));
+            for (var t = src.GetType(); t != typeof(Object) && t != typeof(Component); t = t.BaseType)
+                if (t != typeof(MonoBehaviour))
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        f.SetValue(dst, Map(f.GetValue(src), map));
         }
 
         static object Map(object v, Dictionary<object, object> map)
         {
-            if (v == null || v is string || v.GetType().IsValueType) return v;
+            if (v == null || v is string) return v;
+            var type = v.GetType();
+            if (type.IsValueType) return IsInline(type) ? CopyInline(v, type, map) : v;
             if (map.TryGetValue(v, out var m)) return m;
             if (v is UnityEventBase e) return e.CloneFor(x => Map(x, map));
             if (v is Array a && a.Rank == 1)
@@ -125,8 +128,7 @@ namespace UnityEngine
                 for (int i = 0; i < c.Length; i++) c.SetValue(Map(c.GetValue(i), map), i);
                 return c;
             }
-            var type = v.GetType();
-            if (!type.IsGenericType) return v;
+            if (!type.IsGenericType) return IsInline(type) ? CopyInline(v, type, map) : v;
             var def = type.GetGenericTypeDefinition();
             if (def == typeof(List<>))
             {
@@ -141,6 +143,20 @@ namespace UnityEngine
                 return c;
             }
             return v;
+        }
+
+        // Unity serializes [Serializable] plain classes and structs inline, so a clone gets its own copy.
+        static bool IsInline(Type t) => !t.IsPrimitive && !t.IsEnum && t.IsDefined(typeof(SerializableAttribute), false)
+            && !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly;
+
+        static object CopyInline(object v, Type t, Dictionary<object, object> map)
+        {
+            var c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+            if (!t.IsValueType) map[v] = c;
+            for (var b = t; b != null && b != typeof(object) && b != typeof(ValueType); b = b.BaseType)
+                foreach (var f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    f.SetValue(c, Map(f.GetValue(v), map));
+            return c;
         }
     }
 

@@ -42,6 +42,7 @@ namespace UnityEngine
 
         public void SetParent(Transform parent, bool worldPositionStays = true)
         {
+            if (ReferenceEquals(parent, p)) return;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
             bool was = gameObject.activeInHierarchy;
