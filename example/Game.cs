@@ -57,10 +57,18 @@ namespace Example
         public static void Tap(string name, float value = 0)
         {
             var go = Find(name, IsTappable) ?? throw new InvalidOperationException($"nothing to tap named {name}");
-            if (Enabled<Slider>(go) is Slider slider) slider.value = value;
-            else if (Enabled<Toggle>(go) is Toggle toggle) toggle.isOn = !toggle.isOn;
-            else if (Enabled<Button>(go) is Button button) button.onClick.Invoke();
-            else go.GetComponents<MonoBehaviour>().OfType<IPointerDownHandler>().First().OnPointerDown(new PointerEventData(null));
+            try
+            {
+                if (Enabled<Slider>(go) is Slider slider) slider.value = value;
+                else if (Enabled<Toggle>(go) is Toggle toggle) toggle.isOn = !toggle.isOn;
+                else if (Enabled<Button>(go) is Button button) button.onClick.Invoke();
+                else go.GetComponents<MonoBehaviour>().OfType<IPointerDownHandler>().First().OnPointerDown(new PointerEventData(null));
+            }
+            catch (Exception e)
+            {
+                // As Unity's event system does, a handler's exception is logged and the game goes on.
+                Console.Error.WriteLine(e);
+            }
         }
 
         /// <summary>

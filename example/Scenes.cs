@@ -134,6 +134,7 @@ namespace Example
             Loc(single, "_mapTitle", "_mapDescription", "_modeDescription");
             var load = Add<LoadLevelView>("LoadLevelView", content[MenuState.LoadMap]);
             Fill(load);
+            Get<Image>(load, "_progressImage").fillAmount = 0;
             Loc(load, "_mapNameTxt", "_descriptionTxt");
             Label(content[MenuState.LoadMap], "loading_key");
             Label(content[MenuState.LoadGame], "loading_key");
@@ -254,7 +255,15 @@ namespace Example
             Fill(over, Go("GameOverMain", over.transform).transform);
             Label(Get<Image>(over, "_winImage").transform, "win_key");
             Label(Get<Image>(over, "_loseImage").transform, "lose_key");
-            Label(Get<Text>(over, "_rewardParrent").transform, "reward_key");
+            var rewards = Get<Text>(over, "_rewardParrent").transform;
+            Label(rewards, "reward_key");
+            // Each amount sits in its row, and the rows in the reward block.
+            foreach (var kind in new[] { "_silverReward", "_goldReward" })
+            {
+                var row = Get<GameObject>(over, kind + "Parrent").transform;
+                row.SetParent(rewards, false);
+                Get<Text>(over, kind + "Text").transform.SetParent(row, false);
+            }
             var acc = Add<AccelerometerView>("Calibration", hud);
             var accContent = Go("CalibrationContent", acc.transform, active: false);
             Set(acc, "_content", accContent);

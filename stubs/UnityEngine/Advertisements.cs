@@ -13,6 +13,10 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static void Show(string placementId) => Show(placementId, null);
-        public static void Show(string placementId, ShowOptions options) => options?.resultCallback?.Invoke(ShowResult.Finished);
+        public static void Show(string placementId, ShowOptions options)
+        {
+            EngineHost.ShownAds.Add(placementId);
+            options?.resultCallback?.Invoke(ShowResult.Finished);
+        }
     }
 }

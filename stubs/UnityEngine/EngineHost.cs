@@ -10,6 +10,7 @@ namespace UnityEngine
         public static List<(Vector3 from, Vector3 to, Color color)> GizmoLines { get; } = new List<(Vector3, Vector3, Color)>();
         public static bool QuitRequested { get; internal set; }
         public static bool StorePays { get; set; }
+        public static List<string> ShownAds { get; } = new List<string>();   // placement ids of the ads shown
         public static IReadOnlyList<GameObject> SceneObjects => Engine.objects.FindAll(g => !g.destroyed && !g.template);
 
         public static void SetPaths(string persistentDataPath, string streamingAssetsPath)
@@ -63,7 +64,15 @@ namespace UnityEngine
             Engine.Reset();
             bundles.Clear();
             GizmoLines.Clear();
+            ShownAds.Clear();
             QuitRequested = StorePays = false;
+            // A new process starts with the default render and sound state.
+            RenderSettings.fog = false;
+            RenderSettings.fogDensity = 0;
+            RenderSettings.fogColor = default;
+            RenderSettings.fogMode = default;
+            Shader.Globals.Clear();
+            AudioListener.volume = 1;
         }
     }
 }

@@ -42,7 +42,7 @@ namespace UnityEngine
 
     public static class Shader
     {
-        static readonly Dictionary<string, float> Globals = new Dictionary<string, float>();
+        internal static readonly Dictionary<string, float> Globals = new Dictionary<string, float>();
         public static void SetGlobalFloat(string name, float value) => Globals[name] = value;
         public static float GetGlobalFloat(string name) => Globals.TryGetValue(name, out var v) ? v : 0;
     }
