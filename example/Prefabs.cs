@@ -73,7 +73,13 @@ namespace Example
                 var row = go.AddComponent<LeadRow>();
                 Fill(row);
                 Scenes.Off(Get<RaceIconView>(row, "_iconView"), "_goldIcon", "_silverIcon", "_bronzeIcon");
-                Scenes.Off(Get<RaceRewardView>(row, "_rewardView"), "_goldReward", "_silverReward");
+                var reward = Get<RaceRewardView>(row, "_rewardView");
+                Scenes.Off(reward, "_goldReward", "_silverReward");
+                // Each amount sits in its row.
+                foreach (var kind in new[] { "_goldReward", "_silverReward" })
+                {
+                    Get<Text>(reward, kind + "Value").transform.SetParent(Get<GameObject>(reward, kind).transform, false);
+                }
             });
             PackageItem = EngineHost.CreatePrefab("PackageItem", go =>
             {

@@ -239,6 +239,9 @@ namespace Tests
             Assert.Equal("10", Text("_goldMoneyTxt"));
             Assert.Equal("100", Text("_silverMoneyTxt"));
             Assert.False(Shown("_btnBuy"));
+            Tap("SaleRightBtn");
+            Tap("SaleRightBtn");
+            Assert.True(Shown("statsOar"));
         }
 
         [Fact]

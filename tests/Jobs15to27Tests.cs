@@ -24,7 +24,7 @@ namespace Tests
         {
             Boot(() =>
             {
-                SeedRaces(0, Info(EnumMode.Qualification, RacePlace.Gold, 27), Info(EnumMode.Qualification, RacePlace.Silver, 38), Info(EnumMode.LongRace, RacePlace.Gold, 31));
+                SeedRaces(0, Info(EnumMode.Qualification, RacePlace.Gold, 27, 200, 2), Info(EnumMode.Qualification, RacePlace.Silver, 38), Info(EnumMode.LongRace, RacePlace.Gold, 31));
                 PlayerPrefs.SetInt("ENERGY_KEY", 5);
             });
             Tap("LevelsBtn");
@@ -33,6 +33,8 @@ namespace Tests
             Assert.Equal("Goal: Qualification", Text("_modeTitle"));
             Assert.Equal(("00:27", "00:38"), (Text("_maxTime#1"), Text("_maxTime#2")));
             Assert.False(Shown("_maxTime#3"));
+            Assert.Equal(("2", "200"), (Text("_goldRewardValue"), Text("_silverRewardValue")));
+            Assert.False(Shown("_goldRewardValue#2"));
             Tap("_playGameBtn");
             Assert.True(Shown("add_energy_key"));
             Assert.False(Shown("LoadLevelView"));

@@ -94,9 +94,9 @@ namespace Tests
         [Fact]
         public void EnergyRefillsWholePeriodsOnlyAndStopsAtTheCap()
         {
-            Serve(away: 89);
+            Serve(away: 59);
             Boot(() => PlayerPrefs.SetInt("ENERGY_KEY", 20));
-            Assert.Equal(22, PlayerPrefs.GetInt("ENERGY_KEY"));
+            Assert.Equal(21, PlayerPrefs.GetInt("ENERGY_KEY"));
             Restart(() =>
             {
                 ServerTime += 3600;

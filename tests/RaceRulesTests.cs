@@ -197,14 +197,14 @@ namespace Tests
             Race(0, EnumMode.Qualification);
             var bot = EngineHost.SceneObjects.Single(x => x.CompareTag("Bot"));
             var controller = EngineHost.SceneObjects.Single(x => x.name == "Bot(Clone)").GetComponent<Bots.BotController>();
-            int Step(float x)
+            int Step(float x, float z = 4)
             {
-                bot.transform.position = new Vector3(x, 0, 4);
+                bot.transform.position = new Vector3(x, 0, z);
                 Game.Wait(Game.Frame);
                 return Game.Get<int>(controller, "_moveIndex");
             }
             Assert.Equal(0, Game.Get<int>(controller, "_moveIndex"));
-            Assert.Equal(1, Step(-8));
+            Assert.Equal(1, Step(-12, 10));
             Assert.Equal(2, Step(-25));
             Assert.Equal(3, Step(-75));
             Game.Wait(1);

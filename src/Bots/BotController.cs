@@ -121,9 +121,9 @@ namespace Bots
             }
             else if (_moveIndex == 0)
             {
-                // At the start, the bot moves on once the second waypoint lies to the boat's right
-                // (local x > 0).
-                var vec = _boatSimulator.transform.InverseTransformPoint(MovepointList[_moveIndex+1].position);
+                // At the start, the bot moves on once the first waypoint lies behind it (local x > 0;
+                // the boat moves along -x).
+                var vec = _boatSimulator.transform.InverseTransformPoint(MovepointList[_moveIndex].position);
                 if (vec.x > 0 && _moveIndex + 1 < MovepointList.Count)
                 {
                     _lastPassedWaypointPosition = MovepointList[_moveIndex].position;

@@ -113,18 +113,14 @@ namespace UI.Sales
             });
         }
         
-        /// <summary>
-        /// The bound is BoatList.Count, not saleList.Count. If the index goes past the sale list,
-        /// InitBotList wraps it back to 0.
-        /// </summary>
         public override void OnClickRightArrow()
         {
-            FindIndex(1, BoatsHelper.Instance.BoatList.Count);
+            FindIndex(1, saleList.Count);
             InitBotList();
         }
         public override void OnClickLeftArrow()
         {
-            FindIndex(-1, BoatsHelper.Instance.BoatList.Count);
+            FindIndex(-1, saleList.Count);
             InitBotList();
         }
 
@@ -276,8 +272,7 @@ namespace UI.Sales
             int centr = Convert.ToInt32((botListItems.Count - 1) * 0.5f);
                 int iPlus = -1;
             
-                // Wraps back to the start when the index is out of range, which includes the case
-                // where arrows move by boat count.
+                // Wraps back to the start when the index is out of range.
                 if (CurrentIndex >= saleList.Count)
                 {
                     CurrentIndex = 0;

@@ -13,7 +13,12 @@ namespace UI.SingleMap
 
         public void RewardViewInit(RaceInfo info)
         {
-            // Zero or negative silver leaves the reward hidden; the gold reward is never set here.
+            // A reward of zero or less stays hidden.
+            if (info.goldReward > 0)
+            {
+                _goldReward.SetActive(true);
+                _goldRewardValue.text = info.goldReward.ToString();
+            }
             if (info.silverReward <= 0) return;
             _silverReward.SetActive(true);
             _silverRewardValue.text = info.silverReward.ToString();
