@@ -49,11 +49,6 @@ namespace TapjoyUnity
                 ShownPlacement = _name;
             }
         }
-
-        public string GetName()
-        {
-            return _name;
-        }
     }
 }
 
