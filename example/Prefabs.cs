@@ -14,6 +14,7 @@ using UI.Menu.ListItems;
 using UI.ShopListItems;
 using UI.SingleMap;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using WaterBuoyancy;
 using static Example.Game;
@@ -65,7 +66,7 @@ namespace Example
                 Set(item, "lockGo", lockBtn.gameObject);
                 ListItem(item, ItemType.level_map);
                 // MapLevelItem's own Start hides the base one that listens to btn: the prefab calls it.
-                Relay(item.btn, item, nameof(MapLevelItem.OnClickItem));
+                item.btn.onClick.AddListener(item.OnClickItem);
                 Get<GameObject>(item, "okGo").SetActive(false);
             });
             LeadRow = EngineHost.CreatePrefab("LeadRow", go =>
@@ -91,9 +92,9 @@ namespace Example
                     slot.img = Scenes.Add<Image>("img", slot.content.transform);
                     return slot;
                 }).ToList();
-                item.priceBtnObj = Relay(go.transform, "BuyPackageBtn", item, nameof(UI.ShopListItems.PackageItem.OnClickBuy));
-                Relay(go.transform, "PackageLeftBtn", item, nameof(UI.ShopListItems.PackageItem.OnClickLeftArrow));
-                Relay(go.transform, "PackageRightBtn", item, nameof(UI.ShopListItems.PackageItem.OnClickRightArrow));
+                item.priceBtnObj = Relay(go.transform, "BuyPackageBtn", item.OnClickBuy);
+                Relay(go.transform, "PackageLeftBtn", item.OnClickLeftArrow);
+                Relay(go.transform, "PackageRightBtn", item.OnClickRightArrow);
                 Fill(item);
                 Scenes.Loc(item, "headerTxt", "descriptionTxt", "currentTxt");
             });
@@ -168,31 +169,13 @@ namespace Example
         }
 
         /// <summary>
-        /// A button with a persistent listener inside a prefab: its target is the clone's.
+        /// A button with a persistent listener inside a prefab: Instantiate aims it at the clone's target.
         /// </summary>
-        private static GameObject Relay(Transform parent, string name, Component target, string method) =>
-            Relay(Scenes.Add<Button>(name, parent), target, method);
-
-        private static GameObject Relay(Button button, Component target, string method)
+        private static GameObject Relay(Transform parent, string name, UnityAction call)
         {
-            var relay = button.gameObject.AddComponent<PersistentCall>();
-            relay.Target = target;
-            relay.Method = method;
-            return relay.gameObject;
-        }
-    }
-
-    /// <summary>
-    /// A persistent onClick listener as a saved prefab holds it: target and method name.
-    /// </summary>
-    public class PersistentCall : MonoBehaviour
-    {
-        public Component Target;
-        public string Method;
-
-        private void Awake()
-        {
-            GetComponent<Button>().onClick.AddListener(() => Target.GetType().GetMethod(Method).Invoke(Target, null));
+            var button = Scenes.Add<Button>(name, parent);
+            button.onClick.AddListener(call);
+            return button.gameObject;
         }
     }
 }
