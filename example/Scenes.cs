@@ -248,7 +248,7 @@ namespace Example
             var pause = Add<PauseUIManager>("PauseUI", hud);
             var pausePanel = Go("PausePanel", hud, active: false);
             Label(pausePanel.transform, "pause_key");
-            Settings(pausePanel.transform, true);
+            var settings = Settings(pausePanel.transform, true);
             pause.EnableOnPause = new List<GameObject> { pausePanel };
             Fill(pause).ResumeButton.gameObject.SetActive(false);
             var over = Add<GameOverInfoPanel>("GameOver", hud);
@@ -267,6 +267,7 @@ namespace Example
             var acc = Add<AccelerometerView>("Calibration", hud);
             var accContent = Go("CalibrationContent", acc.transform, active: false);
             Set(acc, "_content", accContent);
+            Set(acc, "_settingsContent", settings.settingsPanel);
             Fill(acc, accContent.transform);
             Label(accContent.transform, "calibration_key");
 
@@ -388,7 +389,7 @@ namespace Example
             return select.gameObject;
         }
 
-        private static void Settings(Transform parent, bool inGame)
+        private static SettingsUI Settings(Transform parent, bool inGame)
         {
             var settings = Add<SettingsUI>("Settings", parent);
             var content = Go("SettingsContent", settings.transform);
@@ -400,6 +401,7 @@ namespace Example
             Label(content.transform, "sound_key");
             Label(content.transform, "first_person_key");
             Label(content.transform, "calibrate_key");
+            return settings;
         }
 
         /// <summary>

@@ -169,14 +169,20 @@ namespace Tests
             Assert.Equal(new[] { "video" }, EngineHost.ShownAds);
             Assert.Equal("3", Text("CountDownViewText"));
             Assert.Equal(80, EnergyHelper.GetCurrentEnergy());
+            Game.Wait(30);
+            Until(Over);
+            Assert.True(Shown("lose_key"));
+            Tap("_replayBtn");
             Until(Over);
             Assert.False(Shown("reward_key"));
+            var time = Text("_timeValueText");
             Tap("_nextBtn");
             Game.Wait(2);
             Assert.True(Shown("MyBoats"));
             Restart();
             Tap("LevelsBtn");
             Assert.True(Shown("cell_Qualification/_restartWinGameBtn"));
+            Assert.Equal(time, Text("cell_Qualification/_currentTimeTxt"));
             Assert.True(Shown("cell_LongRace/_playGameBtn"));
             Assert.Equal(22, Static.Data.Instance.CurrentGoldMoney);
         }
@@ -217,6 +223,8 @@ namespace Tests
             Tap("_startCalibrationBtn");
             Tap("_calibrateBtn");
             Assert.Equal(0f, InputHelper.Accelerate.z, 3);
+            Tap("_closeBtn");
+            Assert.True(Shown("soundSlider"));
             var saved = DataBaseHelper.GetSettings();
             Assert.Equal((0.4f, true, 0.37f), (saved.SoundRate, saved.IsFirstPerson, saved.AccZero));
         }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using EventOwn;
 using Example;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -120,6 +121,8 @@ namespace Tests
             Tap("SalesBtn");
             Game.Wait(1);
             Tap("SaleCloseBtn");
+            SceneManager.LoadScene(1);
+            Game.Wait(2);
             Tap("SalesBtn");
             Game.Wait(1);
             Tap("SaleCloseBtn");
@@ -190,7 +193,7 @@ namespace Tests
         {
             Boot();
             Tap("_btnSettings");
-            Tap("isFpTgl");
+            Game.Find("isFpTgl").GetComponent<Toggle>().isOn = true;
             Restart();
             Tap("_btnSettings");
             Assert.True(Game.Find("isFpTgl").GetComponent<Toggle>().isOn);

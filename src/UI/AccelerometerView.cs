@@ -16,6 +16,7 @@ namespace UI
         [SerializeField] private GameObject _content;
         [SerializeField] private Button _calibrateBtn;
         [SerializeField] private Button _closeBtn;
+        [SerializeField] private GameObject _settingsContent;
 
         private void Awake()
         {
@@ -42,10 +43,14 @@ namespace UI
         private void OnClickClose()
         {
             _content.SetActive(false);
-            // The navigator exists only in the menu scene.
+            // The navigator exists only in the menu scene; in a race the settings content shows again.
             if (MenuNavigator.Instance != null)
             {
                 MenuNavigator.Instance.goBackDelegate();
+            }
+            else
+            {
+                _settingsContent.SetActive(true);
             }
         }
     }

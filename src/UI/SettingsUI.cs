@@ -64,13 +64,13 @@ namespace UI
         /// <param name="value"></param>
         private void OnChangeFirstPersonTongleValue(bool value)
         {
-            // Saves the choice, then switches the camera right away. First person is used when on,
-            // the follow camera when off.
+            // Saves the choice, then switches the camera right away in a race, where the camera
+            // listens. First person is used when on, the follow camera when off.
             var settings = Data.Instance.Settings;
             isFpTgl.isOn = value;
             settings.IsFirstPerson = isFpTgl.isOn;
             DataBaseHelper.Instance.SaveSettings(settings);
-            PlayerEventManager.Instance.SetOnPlayerCamera.Invoke(new ChangeCameraInfo(isFpTgl.isOn ? ChangeCameraInfo.CameraType.FirstPerson : ChangeCameraInfo.CameraType.ThirdPerson, false));
+            PlayerEventManager.Instance.SetOnPlayerCamera?.Invoke(new ChangeCameraInfo(isFpTgl.isOn ? ChangeCameraInfo.CameraType.FirstPerson : ChangeCameraInfo.CameraType.ThirdPerson, false));
         }
         /// <summary>
         /// listener of changing slider

@@ -239,8 +239,8 @@ namespace UI.GameLevel
                 return;
             }
 
-            // A failed attempt clears IsCompleted on this price set.
-            _placeSet.IsCompleted = _hasWin;
+            // Only a win completes this price set; a failed attempt leaves it as it was.
+            _placeSet.IsCompleted |= _hasWin;
 
             RaceInfoHelper.Instance.AddRaceInfo(
                 new RaceInfo
@@ -275,6 +275,7 @@ namespace UI.GameLevel
                     Data.Instance.AddGoldMoney(_goldRewardToAdd);
                     Data.Instance.AddSilverMoney(_silverRewardToAdd);
                     modeComplete.IsCompleted = true;
+                    modeComplete.TimeSec = _raceValues.RaceTime;
                 });
             });
         }

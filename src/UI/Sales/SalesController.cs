@@ -35,6 +35,9 @@ namespace UI.Sales
         private OarSet _oarSet;
         private MapSet _mapSet;
 
+        // The helper's lists are kept across scenes, so their prices are discounted once a run.
+        private static BoatsHelper _discountedHelper;
+
         protected void OnEnable()
         {
             // A new lambda is added on every OnEnable and never removed. After repeated enables,
@@ -64,14 +67,15 @@ namespace UI.Sales
         /// <summary>
         /// Saves the base prices into each SaleItem, then lowers the item's own prices in place.
         /// For example, with a sale of 0.25, a price of 100 becomes 100 - 25 = 75. The cast
-        /// truncates, so 0.25 on 99 takes off 24. Each run applies the discount again.
+        /// truncates, so 0.25 on 99 takes off 24. The discount is taken once for the helper's lists.
         /// </summary>
         private void SetSale()
         {
-            if (Data.Instance == null)
+            if (Data.Instance == null || _discountedHelper == BoatsHelper.Instance)
             {
                 return;
             }
+            _discountedHelper = BoatsHelper.Instance;
             saleList.ForEach(saleItem =>
             {
                 switch (saleItem.GameItem)
