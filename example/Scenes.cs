@@ -78,21 +78,21 @@ namespace Example
             var preview = Add<SelectRafterOar>("RafterPreview", merch);
             c.Oars.ForEach(oar => Go(oar.Prefab.name, preview.transform));
 
-            var sales = Add<SalesController>("SalesPopup", menu);
+            // The controller starts with the scene; its popup opens from the menu.
+            var sales = Add<SalesController>("Sales", canvas);
+            var popup = Go("SalesPopup", menu, active: false);
             sales.saleList = c.Sales;
-            sales.botListItems = Slots<ShopListItem>(sales.transform, "SaleSlot", ItemType.boat, item => Set(item, "_hasSale", true));
-            Btn(sales.transform, "SaleLeftBtn", sales.OnClickLeftArrow);
-            Btn(sales.transform, "SaleRightBtn", sales.OnClickRightArrow);
-            Btn(sales.transform, "SaleCloseBtn", () => sales.gameObject.SetActive(false));
-            Fill(sales);
+            sales.botListItems = Slots<ShopListItem>(popup.transform, "SaleSlot", ItemType.boat, item => Set(item, "_hasSale", true));
+            Btn(popup.transform, "SaleLeftBtn", sales.OnClickLeftArrow);
+            Btn(popup.transform, "SaleRightBtn", sales.OnClickRightArrow);
+            Btn(popup.transform, "SaleCloseBtn", () => popup.SetActive(false));
+            Fill(sales, popup.transform);
             foreach (var stats in new[] { sales.statsBoat, sales.statsOar, sales.statsMap }) Loc(stats, "objName");
             Loc(sales.statsMap, "objDescription");
-            sales.gameObject.SetActive(false);
             Btn(menu, "LevelsBtn", nav.ClickShowLevels);
             Btn(menu, "MyBoatsBtn", () => { nav.ClickShowMerch(); boatsTab(); });
             Btn(menu, "MyOarsBtn", () => { nav.ClickShowMerch(); oarsTab(); });
-            Btn(menu, "SalesBtn", () => sales.gameObject.SetActive(true));
-            Btn(menu, "DailyBonusBtn", nav.ClickShowEveryDayBonus);
+            Btn(menu, "SalesBtn", () => { popup.SetActive(true); sales.InitCurrentIndex(); });
             Btn(menu, "AdsDialogBtn", nav.ShowAddMoreCoinsDialog);
 
             Label(content[MenuState.Shop], "shop_key");
@@ -151,7 +151,7 @@ namespace Example
             Label(content[MenuState.EveryDayBonus], "daily_bonus_key");
             Label(content[MenuState.EarningsView], "earnings_key");
             Label(content[MenuState.Sales], "sales_key");
-            Settings(content[MenuState.Setings], false);
+            Settings(canvas, content[MenuState.Setings], false);
             var acc = content[MenuState.Accelerometer].gameObject.AddComponent<AccelerometerView>();
             Set(acc, "_content", acc.gameObject);
             Label(acc.transform, "calibration_key");
@@ -248,7 +248,7 @@ namespace Example
             var pause = Add<PauseUIManager>("PauseUI", hud);
             var pausePanel = Go("PausePanel", hud, active: false);
             Label(pausePanel.transform, "pause_key");
-            var settings = Settings(pausePanel.transform, true);
+            var settings = Settings(hud, pausePanel.transform, true);
             pause.EnableOnPause = new List<GameObject> { pausePanel };
             Fill(pause).ResumeButton.gameObject.SetActive(false);
             var over = Add<GameOverInfoPanel>("GameOver", hud);
@@ -389,10 +389,13 @@ namespace Example
             return select.gameObject;
         }
 
-        private static SettingsUI Settings(Transform parent, bool inGame)
+        /// <summary>
+        /// SettingsUI is active from the scene's load; its content sits in the panel that shows it.
+        /// </summary>
+        private static SettingsUI Settings(Transform parent, Transform panel, bool inGame)
         {
             var settings = Add<SettingsUI>("Settings", parent);
-            var content = Go("SettingsContent", settings.transform);
+            var content = Go("SettingsContent", panel);
             Set(settings, "_inGame", inGame);
             Set(settings, "isMainMenu", !inGame);
             Set(settings, "_content", content);

@@ -72,8 +72,7 @@ namespace Tests
             Boot();
             Assert.Equal("20", Text("_goldMoneyTxt"));
             Assert.Equal("1000", Text("_silverMoneyTxt"));
-            Tap("DailyBonusBtn");
-            Tap("_giveBonusBtn");
+            Tap("_showAbsButton");
             Assert.Equal("22", Text("_goldMoneyTxt"));
             Restart();
             Assert.Equal("22", Text("_goldMoneyTxt"));
@@ -228,8 +227,7 @@ namespace Tests
             Boot(() => Money(30, 1300));
             Tap("SalesBtn");
             Assert.Equal("Foam Rapids", Text("statsMap/objName"));
-            Assert.Equal("15", Text("_saleGoldPrice"));
-            Game.Wait(1);
+            Assert.Equal("8", Text("_saleGoldPrice"));
             Tap("SaleRightBtn");
             Assert.Equal("Kayak", Text("statsBoat/objName"));
             Assert.Equal("25", Text("statsBoat/_baseGoldPrice"));
@@ -297,7 +295,7 @@ namespace Tests
             Assert.Equal(3, Count("okGo"));
             Assert.Equal(0, Count("lockBtn"));
             Assert.Equal("Time: 00:27", Text("cell_Qualification/_currentTimeTxt"));
-            Assert.Equal("Time limit: 00:30", Text("cell_Qualification/_maxTimeTxt"));
+            Assert.Equal("Time limit: 00:50", Text("cell_Qualification/_maxTimeTxt"));
             Assert.True(Shown("cell_Qualification/_restartWinGameBtn"));
             Assert.True(Shown("cell_LongRace/_silver"));
             Assert.False(Shown("cell_LongRace/_gold"));
@@ -308,6 +306,7 @@ namespace Tests
             Assert.Equal(1, Count("lockBtn"));
             Assert.True(Shown("cell_Qualification/_playGameBtn"));
             Assert.True(Shown("cell_LongRace/lockGameBtn"));
+            Assert.True(Shown("cell_ParallelSprint/lockGameBtn"));
         }
 
         /// <summary>

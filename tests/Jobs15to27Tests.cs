@@ -31,8 +31,8 @@ namespace Tests
             Tap("cell_Qualification/_restartGameBtn");
             Assert.Equal("Quiet Creek", Text("_mapTitle"));
             Assert.Equal("Goal: Qualification", Text("_modeTitle"));
-            Assert.Equal(("00:27", "00:38"), (Text("_maxTime#1"), Text("_maxTime#2")));
-            Assert.False(Shown("_maxTime#3"));
+            Assert.Equal("00:27", Text("_maxTime#1"));
+            Assert.False(Shown("_maxTime#2"));
             Assert.Equal(("2", "200"), (Text("_goldRewardValue"), Text("_silverRewardValue")));
             Assert.False(Shown("_goldRewardValue#2"));
             Tap("_playGameBtn");

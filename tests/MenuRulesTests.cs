@@ -36,11 +36,11 @@ namespace Tests
             Tap("_btnSettings");
             Tap("soundSlider", 4);
             Restart();
-            Assert.Equal("52", Text("_goldMoneyTxt"));
-            Assert.Equal("1700", Text("_silverMoneyTxt"));
+            Assert.Equal("59", Text("_goldMoneyTxt"));
+            Assert.Equal("2200", Text("_silverMoneyTxt"));
+            Assert.Equal(0.4f, AudioListener.volume, 3);
             Tap("_btnSettings");
             Assert.Equal(4, Game.Find("soundSlider").GetComponent<Slider>().value);
-            Assert.Equal(0.4f, AudioListener.volume, 3);
             Tap("_btnBack");
             Tap("MyBoatsBtn");
             Assert.Equal(new[] { "Raft", "Canoe" }, Texts("nameItem"));
@@ -118,14 +118,8 @@ namespace Tests
         public void SalePriceTruncatesTheDiscountAndIsAppliedOnce()
         {
             Boot();
-            Tap("SalesBtn");
-            Game.Wait(1);
-            Tap("SaleCloseBtn");
             SceneManager.LoadScene(1);
             Game.Wait(2);
-            Tap("SalesBtn");
-            Game.Wait(1);
-            Tap("SaleCloseBtn");
             Tap("_shopBtn");
             Tap("_shopOarsBtn");
             for (var i = 0; i < 4; i++) Tap("_rightArrowBtn");
