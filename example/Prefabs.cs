@@ -37,6 +37,8 @@ namespace Example
                 EngineHost.AddAssetBundle(oar.AssetBundleName, oar.Prefab);
             }
             Rafter = RafterPrefab("Rafter", c);
+            // The rafter's stroke clips (forward, both turns, back) play the row sound once a stroke.
+            EngineHost.AddAnimationEvent(Rafter.GetComponent<Animator>(), "PlayRowSound", 1, "state", 1, 2, 3, 4);
             BikeRafter = RafterPrefab("BikeRafter", c);
             foreach (var boat in c.Boats)
             {

@@ -174,6 +174,10 @@ namespace Example
 
         public static void Race(Prefabs p)
         {
+            // The scene's lighting settings: a light grey-blue haze, which Fog weather shows.
+            RenderSettings.fog = true;
+            RenderSettings.fogColor = new Color(0.62f, 0.7f, 0.75f);
+            RenderSettings.fogDensity = 0.02f;
             var gm = Add<GameManager>("GameManager", null);
             Set(gm, "_playerSpawnPoint", Go("PlayerSpawn").transform);
             Set(gm, "_rafterPrefab", p.Rafter);
@@ -183,7 +187,7 @@ namespace Example
             Set(gm, "_firstPersonCamera", firstPerson);
             Set(gm, "_thirdPersonCamera", Camera<Player3rdPersonCamera>("ThirdPersonCamera", Static.Tags.ThirdPersonCamera));
             Set(gm, "_rain", Add<FollowByPlayer>("Rain", null));
-            Add<WaterFog>("WaterFog", null);
+            Set(Add<WaterFog>("WaterFog", null), "_waterFogDensity", 0.15f);
             var terrain = Go("Terrain");
             terrain.AddComponent<Terrain>();
             terrain.AddComponent<TerrainSplatTweeker>().ParalaxStrength = 0.05f;
@@ -207,8 +211,9 @@ namespace Example
             {
                 var gate = Go("Gate" + i, null, new Vector3(-12 * i, 0, 0));
                 Trigger<CheckPoint>("Pass", 0, 1, 6, gate.transform);
-                Trigger<MissCheckPoint>("MissLeft", 0, 1, 10, gate.transform, 8);
-                Trigger<MissCheckPoint>("MissRight", 0, 1, 10, gate.transform, -8);
+                // Either side of the pass, out to the water's edges (z = ±20).
+                Trigger<MissCheckPoint>("MissLeft", 0, 1, 17, gate.transform, 11.5f);
+                Trigger<MissCheckPoint>("MissRight", 0, 1, 17, gate.transform, -11.5f);
             }
             foreach (var x in new[] { -6, -18, -30, -42, -48 }) Trigger<CoinView>("Coin", x, 1, 3);
             Trigger<Goldfish>("Goldfish", -52, 1, 3);
@@ -264,7 +269,7 @@ namespace Example
                 row.SetParent(rewards, false);
                 Get<Text>(over, kind + "Text").transform.SetParent(row, false);
             }
-            var acc = Add<AccelerometerView>("Calibration", hud);
+            var acc = Add<AccelerometerView>("Calibration", pausePanel.transform);
             var accContent = Go("CalibrationContent", acc.transform, active: false);
             Set(acc, "_content", accContent);
             Set(acc, "_settingsContent", settings.settingsPanel);
@@ -458,13 +463,15 @@ namespace Example
         }
 
         /// <summary>
-        /// Two waypoint routes (z = 4 and z = -4) down the river, for one mode list of BotManager.
+        /// Two waypoint routes (z = 4 and z = -4) down the river, for one mode list of BotManager; they end
+        /// 40 m past the finish, so a bot circling its last waypoint does not cross the finish again.
         /// </summary>
         private static List<Transform> Routes(string name) => new[] { 4, -4 }.Select(z =>
         {
             var route = Go($"Route{name}{(z > 0 ? "A" : "B")}");
-            route.AddComponent<DrawWaypoints>();
-            for (var i = 1; i <= 7; i++) Go("Waypoint" + i, route.transform, new Vector3(-10 * i, 0, z));
+            var draw = route.AddComponent<DrawWaypoints>();
+            (draw.WayColor, draw.SelectedWayColor) = (Color.white, Color.red);
+            for (var i = 1; i <= 10; i++) Go("Waypoint" + i, route.transform, new Vector3(-10 * i, 0, z));
             return route.transform;
         }).ToList();
     }

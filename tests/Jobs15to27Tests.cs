@@ -124,7 +124,7 @@ namespace Tests
             Until(() => !Shown("Gate1"));
             Assert.Equal("_checkpointPassSound", Sound());
             Assert.Equal("1", Text("RodeoSilverText"));
-            Put(new Vector3(-20, 0, 6));
+            Put(new Vector3(-20, 0, 16));
             var time = Seconds();
             Until(() => !Shown("Gate2"));
             Assert.Equal("+ 10 s penalty", Text("_penaltyText"));
@@ -151,6 +151,11 @@ namespace Tests
             bots[1].GetComponent<Rigidbody>().mass = 1;
             Until(Over);
             Assert.Equal("80", Text("_silverRewardText"));
+            Tap("_replayBtn");
+            Game.Wait(130);
+            Until(Over);
+            Assert.Equal(3, UI.GameLevel.RaceInfoView.GetRaceValues().RacePlace);
+            Assert.True(Shown("FinishCamera"));
         }
 
         [Fact]
@@ -223,6 +228,9 @@ namespace Tests
             Tap("_startCalibrationBtn");
             Tap("_calibrateBtn");
             Assert.Equal(0f, InputHelper.Accelerate.z, 3);
+            Tap("ResumeButton");
+            Assert.False(Shown("_calibrateBtn"));
+            Tap("PauseButton");
             Tap("_closeBtn");
             Assert.True(Shown("soundSlider"));
             var saved = DataBaseHelper.GetSettings();
@@ -285,6 +293,7 @@ namespace Tests
             Boot(() => Game.Catalogue.Maps[0].Weather.ForEach(x => x.WeatherType = WeatherType.Fog));
             Race(0, EnumMode.Qualification);
             Assert.Equal(CameraClearFlags.SolidColor, Get<Camera>("ThirdPersonCamera").clearFlags);
+            Assert.NotEqual(default, Get<Camera>("ThirdPersonCamera").backgroundColor);
             Assert.False(Get<RainCameraController>("ThirdPersonCamera").IsPlaying);
             Assert.Equal(0.05f, Shader.GetGlobalFloat("_ParalaxStrength"));
             Assert.Equal(10f, Shader.GetGlobalFloat("_Terrain_CameraDistanceBlendFactor"));
@@ -319,12 +328,15 @@ namespace Tests
             Tap("_playGameBtn");
             Game.Wait(4);
             Assert.False(RenderSettings.fog);
+            Assert.NotEqual("_rowSound", Sound());
+            EngineHost.SetAxis("Vertical", 1);
+            Game.Wait(1.1f);
+            Assert.Equal("_rowSound", Sound());
             Boat.transform.rotation = Quaternion.Euler(180, 0, 0);
             Game.Wait(0.1f);
             Assert.True(RenderSettings.fog);
+            Assert.True(RenderSettings.fogDensity > 0);
             Assert.Equal(CameraClearFlags.SolidColor, Get<Camera>("FirstPersonCamera").clearFlags);
-            Boat.GetComponentInChildren<RowingMusic>().PlayRowSound();
-            Assert.Equal("_rowSound", Sound());
         }
 
         [Fact]
@@ -350,11 +362,10 @@ namespace Tests
             Tap("UpdateArrow1");
             Assert.Equal(1, Get<Animator>("animator").GetInteger("state"));
             var route = Get<DrawWaypoints>("RouteSlalomA");
-            (route.WayColor, route.SelectedWayColor) = (Color.white, Color.red);
             EngineHost.DrawGizmos(route.gameObject);
-            Assert.Equal(8 * 6 + 6, EngineHost.GizmoLines.Count);
+            Assert.Equal(8 * 9 + 9, EngineHost.GizmoLines.Count);
             Assert.Contains((new Vector3(-10, 0, 4), new Vector3(-20, 0, 4), Color.white), EngineHost.GizmoLines);
-            Assert.Contains((new Vector3(-60, 0, 4), new Vector3(-70, 0, 4), Color.red), EngineHost.GizmoLines);
+            Assert.Contains((new Vector3(-90, 0, 4), new Vector3(-100, 0, 4), Color.red), EngineHost.GizmoLines);
         }
     }
 }

@@ -206,9 +206,9 @@ namespace Tests
             Assert.Equal(0, Game.Get<int>(controller, "_moveIndex"));
             Assert.Equal(1, Step(-12, 10));
             Assert.Equal(2, Step(-25));
-            Assert.Equal(3, Step(-75));
+            Assert.Equal(3, Step(-105));
             Game.Wait(1);
-            Assert.Equal(6, Step(-75));
+            Assert.Equal(9, Step(-105));
         }
     }
 }

@@ -224,6 +224,10 @@ namespace UnityEngine
             foreach (var c in routines.ToArray()) if (!c.done && Ready(c)) Advance(c);
             routines.RemoveAll(c => c.done);
             RunInvokes();
+            foreach (var g in objects.ToArray())
+                if (!g.template && !g.sleeping && !g.destroyed && g.activeInHierarchy)
+                    foreach (var c in g.comps.ToArray())
+                        if (c is Animator a && a.enabled && a.events.Count > 0) a.Play(frameDt);
             Broadcast("LateUpdate");
             FlushDestroyed();
             while (pending is { } p && p.frame < frame)

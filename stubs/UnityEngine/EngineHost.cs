@@ -39,6 +39,13 @@ namespace UnityEngine
         public static void AddAssetBundle(string name, params Object[] assets) =>
             bundles[name] = new AssetBundle { name = name, assets = assets };
 
+        /// <summary>
+        /// An animation event on the animator's clips: while its integer parameter holds one of the values,
+        /// it sends the message to the scripts on the animator's object once every period seconds.
+        /// </summary>
+        public static void AddAnimationEvent(Animator animator, string message, float period, string parameter, params int[] values) =>
+            animator.events.Add((message, period, parameter, values, 0, 0));
+
         public static void LoadFirstScene() => Engine.Load(0);
         public static void Step(float deltaTime) => Engine.Step(deltaTime);
         public static void SetAxis(string name, float value) => Input.axes[name] = value;

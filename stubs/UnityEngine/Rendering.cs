@@ -55,6 +55,27 @@ namespace UnityEngine
         public int GetInteger(string name) => _ints.TryGetValue(name, out var v) ? v : 0;
         public void SetFloat(string name, float value) => _floats[name] = value;
         public float GetFloat(string name) => _floats.TryGetValue(name, out var v) ? v : 0;
+
+        // Clip events the host registers: while the integer parameter holds one of the values, the clip
+        // playing for it sends the message once a period, counted from when the value was set.
+        internal readonly List<(string message, float period, string parameter, int[] values, int playing, float time)> events =
+            new List<(string, float, string, int[], int, float)>();
+
+        internal void Play(float dt)
+        {
+            for (var i = 0; i < events.Count; i++)
+            {
+                var e = events[i];
+                var value = GetInteger(e.parameter);
+                if (value != e.playing) (e.playing, e.time) = (value, 0);
+                var periods = (int)(e.time / e.period);
+                e.time += dt;
+                events[i] = e;
+                if (System.Array.IndexOf(e.values, value) < 0 || (int)(e.time / e.period) == periods) continue;
+                // As Unity's animation events, the message goes to every script on the animator's object.
+                foreach (var b in gameObject.GetComponents<MonoBehaviour>()) Engine.Send(b, e.message);
+            }
+        }
     }
 
     public class ParticleSystem : Component
