@@ -37,6 +37,7 @@ namespace Tests
             TJPlacement.ShownPlacement = null;
             NotificationManager.Sent.Clear();
             PollfishEventListener.surveyCompl = false;
+            Pollfish.UserCompletes = true;
             Directory.CreateDirectory(Saves);
         }
 

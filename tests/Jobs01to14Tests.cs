@@ -288,7 +288,7 @@ namespace Tests
         [Fact]
         public void Job14LevelsShowGroupsTilesTaskCellsAndUnlocks()
         {
-            Boot(() => PlayerPrefs.SetString("BOUGHT_MAP_KEY", SavedMaps(0, 1, 2)));
+            Boot(() => PlayerPrefs.SetString("BOUGHT_MAP_KEY", SavedMaps(null, 0, 1, 2)));
             Tap("LevelsBtn");
             Assert.Equal("Level 1", Text("_levelNumberTxt"));
             Assert.Equal(new[] { "Quiet Creek", "Stone Gorge", "Foam Rapids" }, Texts("nameItem"));
@@ -307,18 +307,22 @@ namespace Tests
             Assert.True(Shown("cell_Qualification/_playGameBtn"));
             Assert.True(Shown("cell_LongRace/lockGameBtn"));
             Assert.True(Shown("cell_ParallelSprint/lockGameBtn"));
+            Restart(() => PlayerPrefs.SetString("BOUGHT_MAP_KEY", SavedMaps(EnumMode.CuttedSlalom2, 0, 1, 2)));
+            Tap("LevelsBtn");
+            Assert.Equal(3, Count("okGo"));
+            Assert.Equal("Time: 00:27", Text("cell_Qualification/_currentTimeTxt"));
         }
 
         /// <summary>
         /// Saved progress (MapsHelper's lines): the maps bought and completed, every place won but
-        /// gold in map 0's LongRace, map 0's qualification in 27 s.
+        /// gold in map 0's LongRace, map 0's qualification in 27 s; `missing` is a mode left out of the save.
         /// </summary>
-        private static string SavedMaps(params int[] ids) => string.Concat(ids.Select(id => JsonUtility.ToJson(new MapState
+        private static string SavedMaps(EnumMode? missing, params int[] ids) => string.Concat(ids.Select(id => JsonUtility.ToJson(new MapState
         {
             Id = id,
             IsBought = true,
             IsCompleted = true,
-            MapModeComplete = Game.Catalogue.Maps[id].MapTasks.Select(t => new MapModeState
+            MapModeComplete = Game.Catalogue.Maps[id].MapTasks.Where(t => t.EnumMode != missing).Select(t => new MapModeState
             {
                 EnumMode = t.EnumMode,
                 IsOpened = true,

@@ -246,6 +246,11 @@ namespace Tests
             Assert.Equal(65, EnergyHelper.GetCurrentEnergy());
             Tap("_closeBtn");
             AdsHelper.Instance.AdsRewardStatus = AdsRewardStatus.Gold;
+            Plugins.Pollfish.Pollfish.UserCompletes = false;
+            AdsHelper.Instance.OnShowInterview();
+            Game.Wait(0.1f);
+            Assert.Equal("20", Text("_goldMoneyTxt"));
+            Plugins.Pollfish.Pollfish.UserCompletes = true;
             AdsHelper.Instance.OnShowInterview();
             Game.Wait(0.1f);
             Assert.Equal("26", Text("_goldMoneyTxt"));

@@ -86,6 +86,15 @@ namespace Tests
             Assert.Contains(Helpers.RaceInfoHelper.Instance.RaceInfos[0], x => x.enumMode == EnumMode.ParallelSprint && x.place == RacePlace.Silver);
             Assert.False(Shown("reward_key"));
             Assert.Equal((21, 1130), (Static.Data.Instance.CurrentGoldMoney, Static.Data.Instance.CurrentSilverMoney));
+            Restart(() =>
+            {
+                SeedMap(0);
+                Game.Catalogue.Maps[0].MapTasks.Single(t => t.EnumMode == EnumMode.LongRace).Places.RemoveAt(1);
+            });
+            Race(0, EnumMode.LongRace);
+            Until(Over);
+            Assert.True(Shown("win_key"));
+            Assert.Contains(Helpers.RaceInfoHelper.Instance.RaceInfos[0], x => x.enumMode == EnumMode.LongRace);
         }
 
         [Fact]

@@ -41,8 +41,7 @@ namespace Frog
             yield return new WaitForSeconds(StartDelay);
 
 	        float currTime = 0;
-	        // normTime runs from 0 up to just under 1; the final frame may stop short of exactly
-	        // 1.
+	        // normTime runs from 0 up to just under 1; the fade is set to 1 once the loop ends.
 	        while (currTime <= FadeInTime)
 	        {
 		        float normTime = (currTime / FadeInTime);
@@ -55,6 +54,10 @@ namespace Frog
 		        currTime += Time.deltaTime;
 
 		        yield return null;
+	        }
+	        foreach (var mat in _animatedMats)
+	        {
+		        mat.SetFloat("_Fade", 1);
 	        }
 	        yield return null;
         }

@@ -63,7 +63,7 @@ namespace Helpers
         }
 
         /// <summary>
-        /// MyPollfishListener pays the survey when it closes.
+        /// MyPollfishListener pays the survey once it is completed.
         /// </summary>
         public void OnShowInterview()
         {

@@ -342,9 +342,12 @@ namespace Helpers
 
             mapData.MapModeComplete.ForEach(complete =>
             {
-                // Assumes every current mode has a saved entry; a mode added since the save leaves
-                // modeState null and throws.
+                // A mode added since the save has no saved entry and keeps its asset defaults.
                 var modeState = mapState.MapModeComplete.Find(state => state.EnumMode == complete.EnumMode);
+                if (modeState == null)
+                {
+                    return;
+                }
                 complete.IsOpened = modeState.IsOpened;
                 complete.IsCompleted = modeState.IsCompleted;
                 complete.TimeSec = modeState.TimeSec;

@@ -47,10 +47,15 @@ namespace Helpers
 		}
 
 		/// <summary>
-		/// Energy adds 60 and Gold adds 6; Nosing and MoreGold grant nothing.
+		/// Energy adds 60 and Gold adds 6; Nosing and MoreGold grant nothing. A survey closed
+		/// without completion grants nothing.
 		/// </summary>
 		private static void GetPollfishReward()
 		{
+			if (!PollfishEventListener.surveyCompl)
+			{
+				return;
+			}
 			AudioHelper.Instance.PlayBuyBtnSound();
 			Debug.LogWarning($"GetPollfishReward {AdsHelper.Instance.AdsRewardStatus}");
 			switch (AdsHelper.Instance.AdsRewardStatus)

@@ -62,14 +62,14 @@ namespace Helpers
             var notificationParams = new NotificationParams
             {
                 Id = UnityEngine.Random.Range(0, int.MaxValue),
-                Delay = TimeSpan.FromSeconds(5),
+                Delay = TimeSpan.FromSeconds(dellay),
                 Title = header,
                 Message = message,
                 Ticker = string.Empty,
-                Sound = true,
-                Vibrate = true,
+                Sound = sound,
+                Vibrate = vibrate,
                 Light = true,
-                SmallIcon = NotificationIcon.Heart,
+                SmallIcon = nf,
                 SmallIconColor = new Color(1F,1F,1F),
                 LargeIcon = "app_icon"
             };

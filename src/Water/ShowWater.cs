@@ -33,6 +33,7 @@ namespace Water
 			if (!isInit)
 			{
 				InitWater();
+				isInit = true;
 			}
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in of the Pollfish survey SDK: the survey events, and a shown survey completes at once.
+// Stand-in of the Pollfish survey SDK: the survey events, and a shown survey completes (or, when a test says so, is left) at once.
 using System;
 
 namespace Plugins.Pollfish
@@ -13,14 +13,19 @@ namespace Plugins.Pollfish
         public static event Action userRejectedSurveyEvent;
 
         /// <summary>
-        /// Shows a survey, which the user opens, completes and closes at once.
+        /// Whether the user completes the surveys shown; only a test sets it.
+        /// </summary>
+        public static bool UserCompletes = true;
+
+        /// <summary>
+        /// Shows a survey, which the user opens, completes (unless UserCompletes is off) and closes at once.
         /// </summary>
         public static void ShowPollfish()
         {
             surveyOpenedEvent?.Invoke();
-            surveyCompletedEvent?.Invoke(string.Empty);
+            if (UserCompletes) surveyCompletedEvent?.Invoke(string.Empty);
             surveyClosedEvent?.Invoke();
-            PollfishEventListener.surveyCompl = true;
+            PollfishEventListener.surveyCompl = UserCompletes;
         }
     }
 

@@ -125,6 +125,7 @@ namespace UnityEngine
         internal bool awoken, live, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+        public void StopCoroutine(Coroutine routine) => routine.done = true;
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.now + time));
         public static void print(object message) => Debug.Log(message);
     }

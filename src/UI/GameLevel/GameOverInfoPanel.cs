@@ -64,8 +64,7 @@ namespace UI.GameLevel
 
         private void OnEnable()
         {
-            // Listeners are added on every enable and never removed on disable, so re-enabling
-            // attaches the handlers again.
+            // Listeners are added on every enable and removed on disable.
             _replayBtn.onClick.AddListener(RestartRace);
 
             _nextBtn.onClick.AddListener(BackToMenu);
@@ -75,6 +74,8 @@ namespace UI.GameLevel
 
         private void OnDisable()
         {
+            _replayBtn.onClick.RemoveListener(RestartRace);
+            _nextBtn.onClick.RemoveListener(BackToMenu);
             RaceInfoHelper.Instance.showGameOver -= CalculateGameOverInfo;
         }
 
@@ -239,8 +240,12 @@ namespace UI.GameLevel
                 return;
             }
 
-            // Only a win completes this price set; a failed attempt leaves it as it was.
-            _placeSet.IsCompleted |= _hasWin;
+            // Only a win completes this price set; a failed attempt leaves it as it was. A win at a
+            // place with no price set completes none.
+            if (_placeSet != null)
+            {
+                _placeSet.IsCompleted |= _hasWin;
+            }
 
             RaceInfoHelper.Instance.AddRaceInfo(
                 new RaceInfo
@@ -249,7 +254,7 @@ namespace UI.GameLevel
                     silverReward = _fullSilverReward,
                     timeSec = _raceValues.RaceTime,
                     enumMode = _currentMode.EnumMode,
-                    place = _hasWin ? _placeSet.Place : RacePlace.Third
+                    place = _hasWin && _placeSet != null ? _placeSet.Place : RacePlace.Third
                 }, MapsHelper.Instance.CurrentMap.Id);
 
             if (!_hasWin)

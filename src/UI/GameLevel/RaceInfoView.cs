@@ -69,6 +69,8 @@ namespace UI.GameLevel
         private EventManager.EventWrapper _missCheckpointEvent;
 
         private float _missCheckpointPenalty = 10f;
+
+        private Coroutine _showPenalty;
         
         private void Awake()
         {
@@ -77,9 +79,8 @@ namespace UI.GameLevel
 
         private void OnEnable()
         {
-            // A new handler is added on every enable and never removed, so repeated enables run
-            // SetUpInfo more than once per setup.
-            OnSetupRace += complete => { SetUpInfo(complete.EnumMode); };
+            // Set, not added, on every enable, so repeated enables run SetUpInfo once per setup.
+            OnSetupRace = complete => { SetUpInfo(complete.EnumMode); };
 
             _startRaceEvent = new EventManager.EventWrapper(a =>
             {
@@ -311,9 +312,13 @@ namespace UI.GameLevel
             // A penalty adds time even after the timer has stopped.
             _raceTime += _missCheckpointPenalty;
             UpdateRaceTimeText();
-            // Overlapping penalties each start their own coroutine, so the text can be hidden by
-            // an earlier one before the 2.5 seconds of the latest have passed.
-            StartCoroutine(ShowPenalty());
+            // An overlapping penalty stops the earlier coroutine, so the text stays for the
+            // latest one's 2.5 seconds.
+            if (_showPenalty != null)
+            {
+                StopCoroutine(_showPenalty);
+            }
+            _showPenalty = StartCoroutine(ShowPenalty());
         }
 
         private IEnumerator ShowPenalty()

@@ -38,7 +38,7 @@ namespace UI.Menu
         {
             var go = Instantiate(emptyPrefab, content.transform);
             go.transform.localScale = Vector3.one;
-            instantiatedList.Add(emptyPrefab);
+            instantiatedList.Add(go);
         }
 
         /// <summary>

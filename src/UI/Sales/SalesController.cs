@@ -40,13 +40,20 @@ namespace UI.Sales
 
         protected void OnEnable()
         {
-            // A new lambda is added on every OnEnable and never removed. After repeated enables,
-            // opening the Sales panel runs InitCurrentIndex several times.
-            MenuNavigator.Instance.OnSetActivePanel += state =>
-            {
-                if (state == Enums.MenuState.Sales)
-                    InitCurrentIndex();
-            };
+            // Added on every OnEnable and removed on OnDisable, so opening the Sales panel runs
+            // InitCurrentIndex once.
+            MenuNavigator.Instance.OnSetActivePanel += OnSetActivePanel;
+        }
+
+        protected void OnDisable()
+        {
+            MenuNavigator.Instance.OnSetActivePanel -= OnSetActivePanel;
+        }
+
+        private void OnSetActivePanel(Enums.MenuState state)
+        {
+            if (state == Enums.MenuState.Sales)
+                InitCurrentIndex();
         }
 
         public void Start()

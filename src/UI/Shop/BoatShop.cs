@@ -89,20 +89,22 @@ namespace UI.Shop
                 // ignored
             }
 
-            // Each enable adds another handler, so after several enables one panel switch rebuilds
-            // the carousel several times.
-            MenuNavigator.Instance.OnSetActivePanel += (state) =>
-            {
-                if (state == Enums.MenuState.ShopBoats)
-                {
-                    InitCurrentIndex(BoatsHelper.Instance.CurrentBoat);
-                }
-            };
+            // Added on each enable and removed on disable, so one handler rebuilds the carousel.
+            MenuNavigator.Instance.OnSetActivePanel += OnSetActivePanel;
         }
 
         protected void OnDisable()
         {
             SwipeHelper.Instance.HasEnableSwipe = false;
+            MenuNavigator.Instance.OnSetActivePanel -= OnSetActivePanel;
+        }
+
+        private void OnSetActivePanel(Enums.MenuState state)
+        {
+            if (state == Enums.MenuState.ShopBoats)
+            {
+                InitCurrentIndex(BoatsHelper.Instance.CurrentBoat);
+            }
         }
 
         public override void OnClickRightArrow()
