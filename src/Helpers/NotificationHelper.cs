@@ -57,7 +57,7 @@ namespace Helpers
             StartCoroutine(EveryDayBonus.Instance.InitEveryDayBonus(result.data.time_diff));
         }
 
-        private void ScheduleCustom(int dellay, string header, string message, bool sound, bool vibrate, NotificationIcon nf)
+        private void ScheduleCustom(int dellay, string header, string message, bool sound, bool vibrate, NotificationIcon icon)
         {
             var notificationParams = new NotificationParams
             {
@@ -69,7 +69,7 @@ namespace Helpers
                 Sound = sound,
                 Vibrate = vibrate,
                 Light = true,
-                SmallIcon = nf,
+                SmallIcon = icon,
                 SmallIconColor = new Color(1F,1F,1F),
                 LargeIcon = "app_icon"
             };

@@ -106,10 +106,10 @@ namespace Helpers
 
         public void InitBoughtOar()
         {
-            var boughtBoatSave = GetBoughtOarKey();
+            var boughtOarSave = GetBoughtOarKey();
             // With no save yet, the three cheapest oars are owned. The list must hold at least
             // three entries.
-            if (boughtBoatSave == string.Empty)
+            if (boughtOarSave == string.Empty)
             {
                 OarList.ForEach(x => x.IsBought = false);
 
@@ -127,7 +127,7 @@ namespace Helpers
             }
 
             // The save holds one SavedItem JSON per line. Blank lines are skipped.
-            string[] strs = boughtBoatSave.Split(new[]{ "\n" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] strs = boughtOarSave.Split(new[]{ "\n" }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < strs.Length; i++)
             {
                 SavedItem savedItem = JsonUtility.FromJson<SavedItem>(strs[i]);

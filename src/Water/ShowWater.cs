@@ -49,9 +49,9 @@ namespace Water
 				isInit = true;
 			}
 
-			foreach (var VARIABLE in boats)
+			foreach (var boat in boats)
 			{
-				_ShowWater(VARIABLE);
+				_ShowWater(boat);
 			}
 		}
 
@@ -165,8 +165,7 @@ namespace Water
 			// Clears first, so the list ends up holding only the FloatingObjects under this
 			// object's parent, the parent included.
 			list.Clear();
-			var ev = transform.parent.GetComponentsInChildren<FloatingObject>();
-			list.AddRange(ev);
+			list.AddRange(transform.parent.GetComponentsInChildren<FloatingObject>());
 		}
 	
 	}

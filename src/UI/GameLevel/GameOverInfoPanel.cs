@@ -96,7 +96,7 @@ namespace UI.GameLevel
             if (_currentMode.EnumMode == EnumMode.Rodeo)
             {
                 // Holds the earlier Rodeo result on this map, or null if none was saved.
-                var info1 = RaceInfoHelper.Instance.RaceInfos.ContainsKey(MapsHelper.Instance.CurrentMap.Id)
+                var savedRodeoInfo = RaceInfoHelper.Instance.RaceInfos.ContainsKey(MapsHelper.Instance.CurrentMap.Id)
                     ? RaceInfoHelper.Instance.RaceInfos[MapsHelper.Instance.CurrentMap.Id]
                         ?.Find(x => x.enumMode == EnumMode.Rodeo)
                     : null;
@@ -113,16 +113,16 @@ namespace UI.GameLevel
                     _fullSilverReward = _raceValues.RacePoints;
                     _fullGoldReward = _raceValues.IsGotGoldFish ? GoldfishReward : 0;
 
-                    if (info1 != null)
+                    if (savedRodeoInfo != null)
                     {
                         // Only the gain over the earlier result is paid. For example, 12 coins now
                         // against 8 saved gives 4, and a worse run gives 0, never a negative
                         // amount.
-                        _silverRewardToAdd = _fullSilverReward - info1.silverReward > 0
-                            ? _fullSilverReward - info1.silverReward
+                        _silverRewardToAdd = _fullSilverReward - savedRodeoInfo.silverReward > 0
+                            ? _fullSilverReward - savedRodeoInfo.silverReward
                             : 0;
-                        _goldRewardToAdd = _fullGoldReward - info1.goldReward > 0
-                            ? _fullGoldReward - info1.goldReward
+                        _goldRewardToAdd = _fullGoldReward - savedRodeoInfo.goldReward > 0
+                            ? _fullGoldReward - savedRodeoInfo.goldReward
                             : 0;
                     }
                     else
@@ -135,7 +135,7 @@ namespace UI.GameLevel
 
             else if (_hasWin && _placeSet != null)
             {
-                PricePlaceSet _isHasWinSet = null;
+                PricePlaceSet bestCompletedSet = null;
 
                 // Finds the best place (lowest number) already completed in this mode.
                 _currentMode.PricePlaces.ForEach(placeSet =>
@@ -143,30 +143,30 @@ namespace UI.GameLevel
                     if (!placeSet.IsCompleted)
                         return;
 
-                    if (_isHasWinSet == null)
+                    if (bestCompletedSet == null)
                     {
-                        _isHasWinSet = placeSet;
+                        bestCompletedSet = placeSet;
                         return;
                     }
 
-                    if (placeSet.RacePlace < _isHasWinSet.RacePlace)
+                    if (placeSet.RacePlace < bestCompletedSet.RacePlace)
                     {
-                        _isHasWinSet = placeSet;
+                        bestCompletedSet = placeSet;
                     }
                 });
 
                 _fullGoldReward = _placeSet.GoldReward;
                 _fullSilverReward = _placeSet.SilverReward;
 
-                if (_isHasWinSet != null)
+                if (bestCompletedSet != null)
                 {
                     // Pays the difference from the best earlier place. For example, a set paying 5
                     // gold now against a completed set paying 2 gives 3. Equal or worse placement
                     // pays nothing.
-                    if (_isHasWinSet.RacePlace > _placeSet.RacePlace)
+                    if (bestCompletedSet.RacePlace > _placeSet.RacePlace)
                     {
-                        _goldRewardToAdd = _placeSet.GoldReward - _isHasWinSet.GoldReward;
-                        _silverRewardToAdd = _placeSet.SilverReward - _isHasWinSet.SilverReward;
+                        _goldRewardToAdd = _placeSet.GoldReward - bestCompletedSet.GoldReward;
+                        _silverRewardToAdd = _placeSet.SilverReward - bestCompletedSet.SilverReward;
                     }
                     else
                     {

@@ -273,41 +273,41 @@ namespace UI.Sales
         
         /// <summary>
         /// Fills the bottom row with the current item in the middle slot. The first pass of j fills
-        /// the slots to the right with earlier sale items, because the slot index is centr+ when
-        /// iPlus is -1. The second pass fills the slots to the left with later items. For example,
-        /// with 5 slots, centr = 2. Slots past either end of the list are hidden.
+        /// the slots to the right with earlier sale items, because the slot index is middleIndex+
+        /// when multiplier is -1. The second pass fills the slots to the left with later items. For
+        /// example, with 5 slots, middleIndex = 2. Slots past either end of the list are hidden.
         /// </summary>
         void InitBotList()
         {
             // Convert.ToInt32 rounds half to even, so 4 slots give 1.5, which becomes 2.
-            int centr = Convert.ToInt32((botListItems.Count - 1) * 0.5f);
-                int iPlus = -1;
+            int middleIndex = Convert.ToInt32((botListItems.Count - 1) * 0.5f);
+                int multiplier = -1;
             
                 // Wraps back to the start when the index is out of range.
                 if (CurrentIndex >= saleList.Count)
                 {
                     CurrentIndex = 0;
                 }
-                botListItems[centr].InitBaseItem(saleList[CurrentIndex]);
+                botListItems[middleIndex].InitBaseItem(saleList[CurrentIndex]);
                 UpdateItemInSale();
                         
                 //init elements next the center
                 for (int j = 0; j < 2; j++)
                 {
-                    for (int i = 0; i < centr; i++)
+                    for (int i = 0; i < middleIndex; i++)
                     {
                         //if last or first
-                        if (CurrentIndex + (i + 1) * iPlus < 0 || CurrentIndex + (i + 1) * iPlus >= saleList.Count)
+                        if (CurrentIndex + (i + 1) * multiplier < 0 || CurrentIndex + (i + 1) * multiplier >= saleList.Count)
                         {
-                            botListItems[centr - (i + 1) * iPlus].content.SetActive(false);
+                            botListItems[middleIndex - (i + 1) * multiplier].content.SetActive(false);
                         }
                         else
                         {
-                            botListItems[centr - (i + 1) * iPlus].InitBaseItem(saleList[CurrentIndex + (i + 1) * iPlus]);
-                            botListItems[centr - (i + 1) * iPlus].content.SetActive(true);
+                            botListItems[middleIndex - (i + 1) * multiplier].InitBaseItem(saleList[CurrentIndex + (i + 1) * multiplier]);
+                            botListItems[middleIndex - (i + 1) * multiplier].content.SetActive(true);
                         }
                     }
-                    iPlus = 1;
+                    multiplier = 1;
                 }
         }
 

@@ -51,36 +51,36 @@ namespace UI.ShopListItems
 
         /// <summary>
         /// Puts the current entry in the middle slot and fills the slots on either side. Example: 5
-        /// slots gives t = 2; with current 1, slot 3 shows entry 0 and slot 4 is hidden.
+        /// slots gives middleIndex = 2; with current 1, slot 3 shows entry 0 and slot 4 is hidden.
         /// </summary>
         private void InitPackageList()
         {
             // Middle slot index; Convert.ToInt32 rounds half to even, so with an even slot count
             // the middle may round down.
-            var t = Convert.ToInt32((contentImgList.Count - 1) * 0.5f);
-            var count = -1;
-            contentImgList[t].img.sprite = GetImgSprite(PackageSet.PackageContent[_currentIndex]);
+            var middleIndex = Convert.ToInt32((contentImgList.Count - 1) * 0.5f);
+            var multiplier = -1;
+            contentImgList[middleIndex].img.sprite = GetImgSprite(PackageSet.PackageContent[_currentIndex]);
             currentTxt.text = GetITemName(PackageSet.PackageContent[_currentIndex]);
-            // The first pass uses count = -1 (slots right of the middle, earlier entries); the
-            // second uses +1.
-            for (var u = 0; u < 2; u++)
+            // The first pass uses multiplier = -1 (slots right of the middle, earlier entries);
+            // the second uses +1.
+            for (var j = 0; j < 2; j++)
             {
-                for (var i = 0; i < t; i++)
+                for (var i = 0; i < middleIndex; i++)
                 {
                     // Out-of-range entries hide their slot instead of wrapping around.
-                    if (_currentIndex + (i + 1) * count < 0 ||
-                        _currentIndex + (i + 1) * count >= PackageSet.PackageContent.Count)
+                    if (_currentIndex + (i + 1) * multiplier < 0 ||
+                        _currentIndex + (i + 1) * multiplier >= PackageSet.PackageContent.Count)
                     {
-                        contentImgList[t - (i + 1) * count].content.SetActive(false);
+                        contentImgList[middleIndex - (i + 1) * multiplier].content.SetActive(false);
                     }
                     else
                     {
-                        contentImgList[t - (i + 1) * count].img.sprite =
-                            GetImgSprite(PackageSet.PackageContent[_currentIndex + (i + 1) * count]);
-                        contentImgList[t - (i + 1) * count].content.SetActive(true);
+                        contentImgList[middleIndex - (i + 1) * multiplier].img.sprite =
+                            GetImgSprite(PackageSet.PackageContent[_currentIndex + (i + 1) * multiplier]);
+                        contentImgList[middleIndex - (i + 1) * multiplier].content.SetActive(true);
                     }
                 }
-                count = 1;
+                multiplier = 1;
             }
         }
 
