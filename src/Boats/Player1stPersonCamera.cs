@@ -39,7 +39,7 @@ namespace Boats
             {
                 Camera.clearFlags = CameraClearFlags.SolidColor;
                 // Underwater uses a fixed solid background instead of the skybox.
-                Camera.backgroundColor = (Color)new Color32(0, 191, 222, 255);
+                Camera.backgroundColor = new Color32(0, 191, 222, 255);
             }
             else
             {

@@ -47,7 +47,7 @@ namespace UI.Dialogs
                     return;
                 }
 
-                if (EnergyHelper.GetCurrentEnergy() >= 100)
+                if (EnergyHelper.GetCurrentEnergy() >= EnergyHelper.MaxEnergy)
                 {
                     return;
                 }
@@ -72,7 +72,7 @@ namespace UI.Dialogs
         public void ShowDialog()
         {
             // A full energy bar (100 or more) never opens the dialog or moves navigation.
-            if (EnergyHelper.GetCurrentEnergy() >= 100)
+            if (EnergyHelper.GetCurrentEnergy() >= EnergyHelper.MaxEnergy)
             {
                 return;
             }

@@ -301,7 +301,7 @@ namespace UI.GameLevel
             {
                 // Range(0, 10) returns 0 to 9, so an ad shows after a win for 7, 8 or 9, which is
                 // about 30% of the time.
-                if (UnityEngine.Random.Range(0, GoldfishReward) > 6)
+                if (UnityEngine.Random.Range(0, 10) > 6)
                     AdsHelper.Instance.OnShowInterstitial();
             }
 
@@ -319,17 +319,16 @@ namespace UI.GameLevel
         {
             AdsHelper.Instance.OnShowInterstitial();
 
-            // LongRace and Rodeo need 20 energy. Other modes need 10, which reuses the
-            // GoldfishReward value.
+            // LongRace and Rodeo need 20 energy. Other modes need 10.
             int chargeEnergy;
             switch (MapsHelper.Instance.CurrentMode.EnumMode)
             {
                 case EnumMode.LongRace:
                 case EnumMode.Rodeo:
-                    chargeEnergy = 20;
+                    chargeEnergy = EnergyHelper.FullRaceEnergyCost;
                     break;
                 default:
-                    chargeEnergy = GoldfishReward;
+                    chargeEnergy = EnergyHelper.CuttedRaceEnergyCost;
                     break;
             }
 

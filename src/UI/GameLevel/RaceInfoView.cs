@@ -199,9 +199,7 @@ namespace UI.GameLevel
         private void CatchGoldFish()
         {
             _isGoldfishCatch = true;
-            // Shows 10, matching GameOverInfoPanel.GoldfishReward. If one changes, the other must
-            // change too.
-            RodeoGoldText.text = 10.ToString();
+            RodeoGoldText.text = GameOverInfoPanel.GoldfishReward.ToString();
             AudioHelper.Instance.PlayCatchFishSound();
         }
 

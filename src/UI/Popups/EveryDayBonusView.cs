@@ -27,8 +27,8 @@ namespace UI.Popups
           _giveBonusBtn.onClick.AddListener(() =>
           {
               // The reward is 2 gold. No silver is added.
-              Static.Data.Instance.AddGoldMoney(2);
-              Static.Data.Instance.AddSilverMoney(0);
+              Static.Data.Instance.AddGoldMoney(Helpers.EveryDayBonus.BonusGold);
+              Static.Data.Instance.AddSilverMoney(Helpers.EveryDayBonus.BonusSilver);
               Instance.PlayRevardSound();
               
               MenuNavigator.Instance.OnClickShowMenu();

@@ -49,11 +49,11 @@ namespace UI.SingleMap
                 // LongRace and Rodeo need 20 energy; every other mode needs 10.
                 if (mode.EnumMode == Levels.EnumMode.LongRace || mode.EnumMode == Levels.EnumMode.Rodeo)
                 {
-                    energyCount = 20;
+                    energyCount = Helpers.EnergyHelper.FullRaceEnergyCost;
                 }
                 else
                 {
-                    energyCount = 10;
+                    energyCount = Helpers.EnergyHelper.CuttedRaceEnergyCost;
                 }
                 // With too little energy the add-energy dialog opens and the level is not loaded.
                 if (Helpers.EnergyHelper.GetCurrentEnergy() < energyCount)

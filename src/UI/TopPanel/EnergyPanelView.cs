@@ -59,7 +59,7 @@ namespace UI.TopPanel
                 _energyCells[i].SetActive(true);
             }
             // The add button stays visible unless energy is exactly 100.
-            _addEnergyBtn.gameObject.SetActive(_energy != 100);
+            _addEnergyBtn.gameObject.SetActive(_energy != Helpers.EnergyHelper.MaxEnergy);
         }
     }
 }
