@@ -10,12 +10,12 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// One test a menu job (DESIGN.md jobs 1-14), played through the menu scene.
+    /// One test a menu job, played through the menu scene.
     /// </summary>
-    public class Jobs01to14Tests : GameTest
+    public class MenuPlayTests : GameTest
     {
         [Fact]
-        public void Job01LaunchShowsSplashThenMenuWithOneKeptHelper()
+        public void LaunchShowsSplashThenMenuWithOneKeptHelper()
         {
             Game.Setup(DataDir, Saves, ServerUrl);
             PlayerPrefs.SetInt("GOLD_MONEY_KEY", 7);
@@ -39,7 +39,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02NavigationShowsOnePanelPerStateAndGoesBack()
+        public void NavigationShowsOnePanelPerStateAndGoesBack()
         {
             Boot();
             Assert.True(Shown("PanelMenu/Menu"));
@@ -67,7 +67,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03WalletShowsStartMoneyAndSavesEveryChange()
+        public void WalletShowsStartMoneyAndSavesEveryChange()
         {
             Boot();
             Assert.Equal("20", Text("_goldMoneyTxt"));
@@ -80,7 +80,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04EnergyRefillsAndIsBoughtAndGuardsPlay()
+        public void EnergyRefillsAndIsBoughtAndGuardsPlay()
         {
             Serve(away: 95);
             Boot(() => PlayerPrefs.SetInt("ENERGY_KEY", 6));
@@ -99,7 +99,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05DailyBonusOpensAfterADayAndGivesTwoGold()
+        public void DailyBonusOpensAfterADayAndGivesTwoGold()
         {
             Serve(away: 86400);
             Boot();
@@ -111,7 +111,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06SessionLogsInAtStartAndOutOnFocusLossAndDisable()
+        public void SessionLogsInAtStartAndOutOnFocusLossAndDisable()
         {
             var users = Serve(away: 0);
             Boot(() => PlayerPrefs.SetInt("ENERGY_KEY", 48));
@@ -127,7 +127,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07BoatShopBrowsesBuysAndSelects()
+        public void BoatShopBrowsesBuysAndSelects()
         {
             Boot(() => PlayerPrefs.SetInt("GOLD_MONEY_KEY", 100));
             Tap("_shopBtn");
@@ -156,7 +156,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08OarShopBrowsesBuysAndSelects()
+        public void OarShopBrowsesBuysAndSelects()
         {
             Boot(() => PlayerPrefs.SetInt("SILVER_MONEY_KEY", 1500));
             Tap("_shopBtn");
@@ -177,7 +177,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09MapShopBrowsesAndBuys()
+        public void MapShopBrowsesAndBuys()
         {
             Boot();
             Tap("_shopBtn");
@@ -195,7 +195,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10PackageShopListsBrowsesAndGrantsEveryItem()
+        public void PackageShopListsBrowsesAndGrantsEveryItem()
         {
             Boot(() => Money(30, 1200));
             Tap("_shopBtn");
@@ -222,7 +222,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11SalesDiscountAfterASecondAndSellAtSalePrice()
+        public void SalesDiscountAfterASecondAndSellAtSalePrice()
         {
             Boot(() => Money(30, 1300));
             Tap("SalesBtn");
@@ -243,7 +243,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12GoldAndSilverPacksCreditOnlyPaidPurchases()
+        public void GoldAndSilverPacksCreditOnlyPaidPurchases()
         {
             Boot();
             Tap("_purseBtn");
@@ -262,7 +262,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13MyBoatsAndOarsListOwnedWithEquippedSelected()
+        public void MyBoatsAndOarsListOwnedWithEquippedSelected()
         {
             Boot(() =>
             {
@@ -286,7 +286,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job14LevelsShowGroupsTilesTaskCellsAndUnlocks()
+        public void LevelsShowGroupsTilesTaskCellsAndUnlocks()
         {
             Boot(() => PlayerPrefs.SetString("BOUGHT_MAP_KEY", SavedMaps(null, 0, 1, 2)));
             Tap("LevelsBtn");

@@ -15,12 +15,12 @@ using static Tests.Play;
 
 namespace Tests
 {
-    public class Jobs15to27Tests : GameTest
+    public class RacePlayTests : GameTest
     {
         private static int Seconds() => int.Parse(Text("RaceTimeText")[..2]) * 60 + int.Parse(Text("RaceTimeText")[3..]);
 
         [Fact]
-        public void Job15SingleMapView()
+        public void SingleMapView()
         {
             Boot(() =>
             {
@@ -41,7 +41,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job16Loading()
+        public void Loading()
         {
             Boot();
             Tap("LevelsBtn");
@@ -59,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job17RaceStart()
+        public void RaceStart()
         {
             Boot(() =>
             {
@@ -87,7 +87,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job18RaftControl()
+        public void RaftControl()
         {
             Boot(() => PlayerPrefs.SetString("SETTINGS_KEY", JsonUtility.ToJson(new Static.Settings { AccZero = 0.3f })));
             Race(0, EnumMode.Qualification);
@@ -117,7 +117,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job19RaceRules()
+        public void RaceRules()
         {
             Boot(() => SeedMap(0));
             Race(0, EnumMode.Rodeo);
@@ -136,7 +136,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job20Bots()
+        public void Bots()
         {
             Boot(() => SeedMap(0));
             Race(0, EnumMode.LongRace);
@@ -159,7 +159,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job21FinishAndResults()
+        public void FinishAndResults()
         {
             Boot();
             Race(0, EnumMode.Qualification);
@@ -193,7 +193,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job22PauseAndResume()
+        public void PauseAndResume()
         {
             Boot();
             Race(0, EnumMode.Qualification);
@@ -214,7 +214,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job23Settings()
+        public void Settings()
         {
             Boot();
             Race(0, EnumMode.Qualification);
@@ -238,7 +238,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job24AdsAndSurveys()
+        public void AdsAndSurveys()
         {
             Boot(() => PlayerPrefs.SetInt("ENERGY_KEY", 5));
             Tap("_addEnergyBtn");
@@ -264,7 +264,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job25Localization()
+        public void Localization()
         {
             var culture = CultureInfo.CurrentUICulture;
             CultureInfo.CurrentUICulture = new CultureInfo("ru");
@@ -293,7 +293,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job26SceneEffects()
+        public void SceneEffects()
         {
             Boot(() => Game.Catalogue.Maps[0].Weather.ForEach(x => x.WeatherType = WeatherType.Fog));
             Race(0, EnumMode.Qualification);
@@ -319,7 +319,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job26UnderwaterRafterOarAndRowSound()
+        public void UnderwaterRafterOarAndRowSound()
         {
             Boot(() =>
             {
@@ -345,7 +345,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job27DevelopmentScripts()
+        public void DevelopmentScripts()
         {
             Boot();
             Race(0, EnumMode.Qualification);
