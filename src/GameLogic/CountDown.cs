@@ -19,7 +19,7 @@ public class CountDown : MonoBehaviour
 	protected void OnEnable()
 	{
 		// The wrapper instance is stored so OnDisable can remove exactly this registration.
-		startCountDownEvent = new EventManager.EventWrapper((EventOwn.MyEvent myEvent) => { StartCountDown();; });
+		startCountDownEvent = new EventManager.EventWrapper((EventOwn.MyEvent myEvent) => { StartCountDown(); });
 		EventManager.Instance.Listen(EventManager.StartCountdown, startCountDownEvent);
 	}
 	

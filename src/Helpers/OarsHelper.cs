@@ -46,22 +46,22 @@ namespace Helpers
 
         private void InitOars()
         {
-            foreach (Oar _oar in _oars)
+            foreach (Oar oar in _oars)
             {
                 OarList.Add(new OarSet
                 {
-                    Id = _oar.Id,
-                    Name = _oar.NameKey,
-                    AssetBundleName = _oar.AssetBundleName,
-                    SilverPrice = _oar.SilverPrice,
-                    GoldPrice = _oar.GoldPrice,
-                    Speed = _oar.Speed,
-                    Prefab = _oar.Prefab,
-                    InventorySprite = _oar.InventorySprite,
-                    IsBought = _oar.IsBought,
-                    IsSelected = _oar.IsSelected,
-                    Type = _oar.Description,
-                    IsTwoSide = _oar.IsTwoSide
+                    Id = oar.Id,
+                    Name = oar.NameKey,
+                    AssetBundleName = oar.AssetBundleName,
+                    SilverPrice = oar.SilverPrice,
+                    GoldPrice = oar.GoldPrice,
+                    Speed = oar.Speed,
+                    Prefab = oar.Prefab,
+                    InventorySprite = oar.InventorySprite,
+                    IsBought = oar.IsBought,
+                    IsSelected = oar.IsSelected,
+                    Type = oar.Description,
+                    IsTwoSide = oar.IsTwoSide
                 });
             }
 
